@@ -1,0 +1,13 @@
+namespace InControl
+{
+	/// <summary>
+	/// None is listed first, so it is the default value.
+	/// </summary>
+	public enum BindingSourceType
+	{
+		None,
+		DeviceBindingSource,
+		KeyBindingSource,
+		MouseBindingSource
+	}
+}
