@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -12,16 +13,25 @@ using Xunit;
 /// </summary>
 public abstract class World : IDisposable
 {
+    static Dictionary<FieldInfo, object> sDeclared;
     protected List<string> Logs = new List<string>();
     List<string> mErrors = new List<string>();
 
     protected World()
     {
-        foreach (Type type in typeof(GMBase).Assembly.GetTypes())
-            if ((type.Namespace == null || type.Namespace == "InControl") && !type.IsGenericTypeDefinition && type.TypeInitializer != null)
-                type.TypeInitializer.Invoke(null, null);
-        typeof(Singleton<GMBase>).TypeInitializer.Invoke(null, null);
-        typeof(Singleton<ControlsBase>).TypeInitializer.Invoke(null, null);
+        if (sDeclared == null)
+        {
+            sDeclared = new Dictionary<FieldInfo, object>();
+            List<Type> types = new List<Type> { typeof(Singleton<GMBase>), typeof(Singleton<ControlsBase>) };
+            types.AddRange(Array.FindAll(typeof(GMBase).Assembly.GetTypes(), t => (t.Namespace == null || t.Namespace == "InControl") && !t.IsGenericTypeDefinition));
+            foreach (Type type in types)
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!field.IsLiteral && !field.IsInitOnly)
+                        sDeclared[field] = field.GetValue(null);
+        }
+        // A declared list starts empty, so each test gets a new one.
+        foreach (KeyValuePair<FieldInfo, object> pair in sDeclared)
+            pair.Key.SetValue(null, (pair.Value is IList) ? Activator.CreateInstance(pair.Value.GetType()) : pair.Value);
         Host.Clear();
         Application.logMessageReceived += (text, stack, type) =>
         {
