@@ -77,6 +77,6 @@ public abstract class World : IDisposable
 
     public void Dispose()
     {
-        Assert.Empty(mErrors);
+        Assert.True(mErrors.Count == 0, string.Join("\n", mErrors));
     }
 }
