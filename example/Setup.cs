@@ -11,12 +11,17 @@ public static class Setup
     /// </summary>
     public static GameObject Boot()
     {
-        Prefabs();
-        Menu();
-        StarFox();
+        Register();
         GameObject boot = new GameObject("Boot");
         boot.AddComponent<GameStarter>();
         return boot;
+    }
+
+    public static void Register()
+    {
+        Prefabs();
+        Menu();
+        StarFox();
     }
 
     static GameObject Child(GameObject parent, string name, float x = 0, float y = 0, float z = 0)
