@@ -10,9 +10,9 @@ namespace InControl
         float mValue, mLastValue;
 
         public float Value { get { return mValue; } }
-        public bool IsPressed { get { return mValue > 0; } }
-        public bool WasPressed { get { return mValue > 0 && mLastValue <= 0; } }
-        public bool WasReleased { get { return mValue <= 0 && mLastValue > 0; } }
+        public bool IsPressed { get { return mValue != 0; } }
+        public bool WasPressed { get { return mValue != 0 && mLastValue == 0; } }
+        public bool WasReleased { get { return mValue == 0 && mLastValue != 0; } }
         public bool HasChanged { get { return mValue != mLastValue; } }
 
         internal void Commit(float value)
