@@ -180,16 +180,6 @@ public class LevelTests : World
         Assert.Null(SoundManager.Instance.GetSource("SpaceAdventure"));
     }
 
-    class PadProfile : CustomInputDeviceProfile
-    {
-        public PadProfile()
-        {
-            Name = "Pad";
-            ButtonMappings = new[] { new InputControlMapping { Target = InputControlType.Select, Source = KeyCodeButton(KeyCode.Tab) } };
-            AnalogMappings = new[] { new InputControlMapping { Target = InputControlType.LeftTrigger, Source = KeyCodeButton(KeyCode.X) } };
-        }
-    }
-
     [Fact]
     public void J14_ControllerTriggerWithSelectReturnsToTheTitle()
     {

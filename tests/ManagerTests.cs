@@ -95,11 +95,6 @@ public class ManagerTests : World
         Assert.False(GMBase.GetBool(empty));
     }
 
-    class PadProfile : CustomInputDeviceProfile
-    {
-        public PadProfile() { Name = "Pad"; }
-    }
-
     [Fact]
     public void J19_MenuButtonStateShowsTheControllerPromptAndTheTextAlpha()
     {

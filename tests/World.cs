@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using InControl;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +40,19 @@ public abstract class World : IDisposable
             if (type == LogType.Error || type == LogType.Exception)
                 mErrors.Add(text);
         };
+    }
+
+    /// <summary>
+    /// A controller: Tab is Select and X pulls the left trigger.
+    /// </summary>
+    protected class PadProfile : CustomInputDeviceProfile
+    {
+        public PadProfile()
+        {
+            Name = "Pad";
+            ButtonMappings = new[] { new InputControlMapping { Target = InputControlType.Select, Source = KeyCodeButton(KeyCode.Tab) } };
+            AnalogMappings = new[] { new InputControlMapping { Target = InputControlType.LeftTrigger, Source = KeyCodeButton(KeyCode.X) } };
+        }
     }
 
     protected void Boot() { Setup.Boot(); }

@@ -223,10 +223,17 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Exception inner = (e is TargetInvocationException) ? e.InnerException : e;
-                Debug.LogError(inner.GetType().Name + ": " + inner.Message + " (at " + inner.TargetSite + ")");
+                LogException((e is TargetInvocationException) ? e.InnerException : e);
             }
             return true;
+        }
+
+        /// <summary>
+        /// An exception in a message or coroutine is logged as an error, as Unity does.
+        /// </summary>
+        static void LogException(Exception e)
+        {
+            Debug.LogError(e.GetType().Name + ": " + e.Message + " (at " + e.TargetSite + ")");
         }
 
         static void SendAll(GameObject go, string message, object value)
@@ -264,7 +271,7 @@ namespace UnityEngine
             }
             catch (Exception e)
             {
-                Debug.LogError(e.GetType().Name + ": " + e.Message + " (at " + e.TargetSite + ")");
+                LogException(e);
             }
             if (!more)
                 co.mDone = true;

@@ -120,10 +120,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component
         {
-            foreach (Component c in mComponents)
-                if (c is T found)
-                    return found;
-            return null;
+            return (T)GetComponent(typeof(T));
         }
 
         public T[] GetComponents<T>() where T : Component
