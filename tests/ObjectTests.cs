@@ -4,6 +4,8 @@ using Xunit;
 
 public class ObjectTests : World
 {
+    class Score : Singleton<Score> { }
+
     [Fact]
     public void J16_LoadResourceLoadsANameOnceAndRetriesAFailedLoad()
     {
@@ -20,21 +22,16 @@ public class ObjectTests : World
     }
 
     [Fact]
-    public void J16_ClearResourcesEmptiesTheCacheOnlyWithoutFailedEntries()
+    public void J16_ClearResourcesDestroysAndEmptiesTheCacheFailedEntriesToo()
     {
         Boot();
         Object level = ObjectManager.LoadResource("Prefabs/", "Level");
         ObjectManager.LoadResource("Prefabs/", "Missing");
-        int cached = ObjectManager.Resource.Count;
-        ObjectManager.ClearResources();
-        Assert.Equal(cached, ObjectManager.Resource.Count);
-        Run("wait 1");
-        Assert.True(level == null);
-
-        ObjectManager.Resource = new List<Object> { ObjectManager.LoadResource("Prefabs/", "Player") };
         ObjectManager.ClearResources();
         Assert.Contains("Resources cleared.", Logs);
         Assert.Empty(ObjectManager.Resource);
+        Run("wait 1");
+        Assert.True(level == null);
     }
 
     [Fact]
@@ -78,5 +75,14 @@ public class ObjectTests : World
         BoolParameter made = Singleton<BoolParameter>.Instance;
         Assert.Same(made, Find("_Flags").GetComponent<BoolParameter>());
         Assert.Contains("Unable to load resource with the name Flags", Logs);
+
+        Score score = Singleton<Score>.Instance;
+        Object.Destroy(score.gameObject);
+        Run("wait 1");
+        Assert.NotNull(Singleton<Score>.Instance);
+        Application.Quit();
+        Run("wait 1");
+        Assert.Null(Singleton<ControlsBase>.Instance);
+        ExpectError("Singleton '_ControlsManager' has already been destroyed");
     }
 }

@@ -79,6 +79,7 @@ public class SoundTests : World
 
         sound.Play(Song);
         sound.MuteAll();
+        sound.MuteAll();
         Assert.Equal(0, song.volume);
         sound.FadeIn(Song, 0.25f);
         sound.PlayWithVolume(Shot, 0.7f);

@@ -56,23 +56,17 @@ public class ObjectManager : MonoBehaviour
 	
 	static public void ClearResources ()
 	{
-		int cleared = 0;
 		for ( int ss = 0 ; ss < mResources.Count ; ss++ )
 		{
 			if( mResources[ss] != null )
 			{
 				UnityEngine.Object.Destroy(mResources[ss] as UnityEngine.Object);
-				cleared++;
 			}
 		}
 	
-		// The list is emptied only when every entry was non-null; one null entry leaves destroyed
-		// references in place.
-		if( cleared == mResources.Count )
-		{
-			Debug.Log("Resources cleared.");
-			mResources.Clear();
-		}
+		// Null entries from failed loads are dropped with the rest.
+		Debug.Log("Resources cleared.");
+		mResources.Clear();
 	}
 	
 	static public void Set_Active(GameObject obj, bool state)

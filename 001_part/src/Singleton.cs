@@ -19,7 +19,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 			
 			string name = "_" + singletonName;
 			
-            // Once any instance has been destroyed this returns null for good, so callers after
+            // Once the application is quitting this returns null for good, so callers after
             // teardown must check for null.
             if (mIsApplicationQuitting) 
             {
@@ -70,7 +70,11 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
     virtual protected void OnDestroy()
     {
-        // Set when any instance is destroyed, not only on quit, e.g. on scene unload.
+    }
+
+    // Set on quit only, so an instance destroyed with its scene is made again on the next access.
+    void OnApplicationQuit()
+    {
         mIsApplicationQuitting = true;
     }
 }

@@ -544,9 +544,11 @@ public class SoundManager : MonoBehaviour
 
 	public void MuteAll()
 	{
-		// Calling MuteAll twice overwrites previousVolume with 0, so UnMuteAll then leaves volume
-		// at 0.
-		previousVolume = globalVolume;
+		// Saved only when not muted yet, so a second call keeps the volume UnMuteAll restores.
+		if(muteAll == false)
+		{
+			previousVolume = globalVolume;
+		}
 		globalVolume = 0;
 		muteAll = true;
 		UpdateSources();

@@ -25,6 +25,8 @@ namespace UnityEngine
         static Dictionary<(Type, string), MethodInfo> mMessages = new Dictionary<(Type, string), MethodInfo>();
         static GameObject mTemplates;
 
+        static bool mQuitAsked;
+
         public static bool IsQuitting { get; private set; }
 
         #region Host calls
@@ -46,7 +48,7 @@ namespace UnityEngine
             mKeys = new HashSet<KeyCode>();
             mLastKeys = new HashSet<KeyCode>();
             mTemplates = null;
-            IsQuitting = false;
+            IsQuitting = mQuitAsked = false;
             Time.frameCount = 0;
             Time.time = Time.deltaTime = 0;
             Application.ClearLogHandlers();
@@ -81,7 +83,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Starts, FixedUpdate, physics, Update, coroutines and audio, then destroys and scene loads.
+        /// Starts, FixedUpdate, physics, Update, coroutines and audio, then destroys, scene loads and
+        /// an asked quit.
         /// </summary>
         public static void Frame()
         {
@@ -129,6 +132,13 @@ namespace UnityEngine
                     Clone(mScenes[scene], null, null, scene);
                 else
                     Debug.LogError("Scene '" + scene + "' couldn't be loaded because it has not been added to the build settings.");
+            }
+            if (mQuitAsked && !IsQuitting)
+            {
+                foreach (Component c in mComponents.ToArray())
+                    if (c is MonoBehaviour && Live(c))
+                        Send(c, "OnApplicationQuit", null);
+                IsQuitting = true;
             }
         }
 
@@ -243,13 +253,7 @@ namespace UnityEngine
                     Send(c, message, value);
         }
 
-        internal static void Quit()
-        {
-            foreach (Component c in mComponents.ToArray())
-                if (c is MonoBehaviour && Live(c))
-                    Send(c, "OnApplicationQuit", null);
-            IsQuitting = true;
-        }
+        internal static void Quit() { mQuitAsked = true; }
 
         #endregion
 

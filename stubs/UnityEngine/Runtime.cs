@@ -61,7 +61,8 @@ namespace UnityEngine
         internal static void ClearLogHandlers() { logMessageReceived = null; }
 
         /// <summary>
-        /// Sends OnApplicationQuit and marks the player as quitting; the host stops.
+        /// At the end of the frame, sends OnApplicationQuit and marks the player as quitting; the
+        /// host stops.
         /// </summary>
         public static void Quit() { Host.Quit(); }
 
