@@ -69,7 +69,7 @@ public static class Setup
 
         // The ship and the reticle sit side by side under the player, in front of the camera.
         GameObject player = Prefab("Prefabs/Player", "Player");
-        GameObject ship = Child(player, "Ship", 0, 0, 10);
+        GameObject ship = Child(player, "Ship", 0, 0, 20);
         ship.tag = "PlayerShip";
         GameObject reticle = Child(player, "Reticle", 0, 0, 40);
         PlayerCrosshair crosshair = reticle.AddComponent<PlayerCrosshair>();

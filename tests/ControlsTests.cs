@@ -51,6 +51,30 @@ public class ControlsTests : World
         controls.SetPlayerDevice(controls.player1, -1);
         ExpectError("ControlsManager: the last device was about to be detached.");
         Assert.Equal("Keyboard1", controls.player1.DeviceName);
+
+        controls.SetPlayerDevice(controls.player2, 1);
+        Assert.Equal("Keyboard2", controls.player2.DeviceName);
+    }
+
+    [Fact]
+    public void J17_AControllerListedAfterTheKeyboardsGoesToPlayerOne()
+    {
+        Boot();
+        InputManager.AttachDevice(new UnityInputDevice(new PadProfile()));
+        Run("wait 1");
+        ControlsManager controls = ControlsManager.Instance;
+        Assert.Equal("Pad", controls.player1.DeviceName);
+        Assert.Equal("Keyboard1", controls.player2.DeviceName);
+        Assert.Equal("Keyboard3", controls.player4.DeviceName);
+    }
+
+    [Fact]
+    public void J17_MoreControllersThanPlayersFillEveryPlayer()
+    {
+        for (int i = 0; i < 5; i++)
+            InputManager.AttachDevice(new UnityInputDevice(new PadProfile()));
+        Controls();
+        Assert.True(ControlsManager.Instance.players.TrueForAll(p => p.DeviceName == "Pad"));
     }
 
     [Fact]

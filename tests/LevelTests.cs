@@ -63,6 +63,7 @@ public class LevelTests : World
         Assert.Equal(z + 30 * Rig.forwardSpeed * Host.Step, Rig.transform.position.z, 2);
 
         Transform ship = Level.shipObject.transform;
+        Assert.Equal(20, ship.position.z - Rig.transform.position.z, 2);
         PlayerCrosshair reticle = ship.GetComponent<arwingScript>().crosshair;
         Run("D 10");
         Assert.True(reticle.transform.position.x > 10);
@@ -73,6 +74,17 @@ public class LevelTests : World
 
         Run("D 150");
         Assert.InRange(Rig.cam.WorldToViewportPoint(reticle.transform.position).x, 0.99f, 1.001f);
+    }
+
+    [Fact]
+    public void J8_ARigWithoutALevelControllerStillSpawnsTheShip()
+    {
+        Boot();
+        Run("wait 1");
+        arwingCamera rig = new GameObject("Rig").AddComponent<arwingCamera>();
+        rig.cam = rig.gameObject.AddComponent<Camera>();
+        Run("wait 1");
+        Assert.NotNull(rig.player);
     }
 
     [Fact]

@@ -220,14 +220,14 @@ public class ControlsBase : Singleton<ControlsBase>
             mPlayers.Add(AddInput(i));
         }
 
-        // Controllers are paired by position: dData[i] goes to mPlayers[i] for the first
-        // iControllers entries. A device is given only when that entry is a controller and the
-        // player has no device yet.
-        for (int i = 0; i < iControllers; i++)
+        // Controllers are paired in device order: the n-th controller in dData goes to
+        // mPlayers[n], up to MaxPlayers, wherever profile devices stand between them.
+        int paired = 0;
+        for (int i = 0; i < dData.Count && paired < MaxPlayers; i++)
         {
-            if (dData[i].isController && mPlayers[i].iDevice == null)
+            if (dData[i].isController && mPlayers[paired].iDevice == null)
             {
-                mPlayers[i].SetDevice(dData[i].deviceIndex, true);
+                mPlayers[paired++].SetDevice(dData[i].deviceIndex, true);
             }
         }
 
@@ -274,7 +274,7 @@ public class ControlsBase : Singleton<ControlsBase>
             // controllers.
             if (mPlayers[i].iDevice == null && deviceSetNumbers.Count > 0)
             {
-                if (i < global::InControl.InputManager.Devices.Count)
+                if (i - iControllers < deviceSetNumbers.Count)
                 {
                     mPlayers[i].SetDevice(deviceSetNumbers[i - iControllers], false);
                 }
@@ -346,10 +346,10 @@ public class ControlsBase : Singleton<ControlsBase>
             }
         }
 
-        // Refuses any reassignment once at most one player still holds a device. With 4 players
+        // Refuses a detach (-1) once at most one player still holds a device. With 4 players
         // and 2 already detached, 2 > 2 is false and the call goes ahead; with 3 detached it is
-        // refused. The check runs even when the new index is not -1.
-        if (playerCount > (mPlayers.Count - 2)) //disabled devices are more or equal to (Max Players - 1);
+        // refused. Giving a device is never refused.
+        if (deviceIndex == -1 && playerCount > (mPlayers.Count - 2)) //disabled devices are more or equal to (Max Players - 1);
         {
             Debug.LogError("ControlsManager: the last device was about to be detached. You need at least one active device!");
             return;

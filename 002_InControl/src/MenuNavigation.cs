@@ -306,7 +306,8 @@ public class MenuNavigation : MonoBehaviour
     public void AddRemovableObject(GameObject rObject, Vector2 index, RemoveableObjects.UnityPlatforms platform)
     {
         // first check to see if the index is valid...
-        if (rows[(int)index.x] == null || rows[(int)index.x].columns[(int)index.y] == null)
+        if (index.x < 0 || index.x >= rows.Count || rows[(int)index.x] == null || index.y < 0
+            || index.y >= rows[(int)index.x].columns.Count || rows[(int)index.x].columns[(int)index.y] == null)
         {
             Debug.LogError("MenuNavigation: The provided index does not exist!");
             return;
@@ -337,8 +338,8 @@ public class MenuNavigation : MonoBehaviour
             return;
         }
 
-        // Search array for indexes and remove them 
-        for (int i = 0; i < removable.Count; ++i)
+        // Search array for indexes and remove them, from the end so a duplicate is not skipped
+        for (int i = removable.Count - 1; i >= 0; --i)
         {
             if (index.x == removable[i].btnToRemove.x)
             {
@@ -353,7 +354,7 @@ public class MenuNavigation : MonoBehaviour
         ObjectManager.Set_Active(rObject, true);
 
         // Remove from skip list
-        for (int i = 0; i < mSkippedIndex.Count; ++i)
+        for (int i = mSkippedIndex.Count - 1; i >= 0; --i)
             if (index.x == mSkippedIndex[i].x)
                 if (index.y == mSkippedIndex[i].y)
                     mSkippedIndex.RemoveAt(i);
@@ -373,6 +374,9 @@ public class MenuNavigation : MonoBehaviour
                 totalCols.Add(rows[i].columns.Count);
         }
         totalCols.Sort();
+        // No rows: SetInitialPosition reports it.
+        if (totalCols.Count == 0)
+            return;
 
         int minCol = totalCols[totalCols.Count - 1];
         totalCols.Clear();

@@ -41,7 +41,8 @@ public class arwingCamera : MonoBehaviour
 	/// </summary>
 	void Start ()
     {
-        GameManager.Instance.levelController.SetStartingPosition(transform.localPosition);
+        if (GameManager.Instance.levelController != null)
+            GameManager.Instance.levelController.SetStartingPosition(transform.localPosition);
 
         if (player != null)
             shipPosition = player.transform.localPosition;

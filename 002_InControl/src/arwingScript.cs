@@ -28,7 +28,7 @@ public class arwingScript : MonoBehaviour {
         }
         float offset = transform.position.z - cam.transform.position.z;
         // zPos is passed as viewport depth, which is the distance in front of the camera.
-        zPos = transform.localPosition.z + offset;
+        zPos = offset;
     }
 
     //Called every frame
@@ -42,7 +42,7 @@ public class arwingScript : MonoBehaviour {
         }
 
         //Makes the arwing point in its direction of travel
-        transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(crosshair.RotationDirection), 400 * Mathf.Deg2Rad);
+        transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(crosshair.RotationDirection), 400);
 
         //The position of the Arwing is determined by where the crosshair is in relation to the center of the screen
         shipWorld = new Vector3(crosshair.WorldToView.x, crosshair.WorldToView.y - 0.13f, zPos);
