@@ -71,9 +71,7 @@ public class BarValueInterpolator : MonoBehaviour
 
 	private bool NeedsUpdate()
     {
-		bool increase = false;
-		increase = (bar.value <= amount) ? true : false;
-		return increase;
+		return bar.value <= amount;
 	}
 
 	#endregion
@@ -82,9 +80,7 @@ public class BarValueInterpolator : MonoBehaviour
 
 	public bool BarAnimating()
     {
-		bool anim = false;
-		anim = canUpdate;
-		return anim;
+		return canUpdate;
 	}
 
 	#endregion

@@ -33,7 +33,7 @@ public class ObjectManager : MonoBehaviour
 		{
 			if(mResources[ss] != null && mResources[ss].name == prefabName)
 			{
-				dataObject = mResources[ss] as UnityEngine.Object;
+				dataObject = mResources[ss];
 				isCreated = true;
 			}
 		}
@@ -60,7 +60,7 @@ public class ObjectManager : MonoBehaviour
 		{
 			if( mResources[ss] != null )
 			{
-				UnityEngine.Object.Destroy(mResources[ss] as UnityEngine.Object);
+				UnityEngine.Object.Destroy(mResources[ss]);
 			}
 		}
 	

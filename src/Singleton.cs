@@ -40,7 +40,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
                     UnityEngine.Object prefab = ObjectManager.LoadResource("Prefabs/", singletonName);
                     if( prefab != null )
                     {
-                        GameObject go2 = Instantiate(prefab as UnityEngine.Object) as GameObject;
+                        GameObject go2 = Instantiate(prefab) as GameObject;
                         go2.name = name;
                         mInstance = go2.GetComponent<T>();
                     }

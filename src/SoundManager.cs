@@ -35,7 +35,7 @@ public class SoundManager : MonoBehaviour
                     UnityEngine.Object prefab = ObjectManager.LoadResource("Prefabs/", "SoundManager");
                     if( prefab != null )
                     {
-                        GameObject go2 = Instantiate(prefab as UnityEngine.Object) as GameObject;
+                        GameObject go2 = Instantiate(prefab) as GameObject;
                         go2.name = "_SoundManager";
                         mInstance = go2.GetComponent<SoundManager>();
                     }

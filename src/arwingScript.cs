@@ -26,9 +26,8 @@ public class arwingScript : MonoBehaviour {
         {
             GameManager.Instance.levelController.shipObject = gameObject;
         }
-        float offset = transform.position.z - cam.transform.position.z;
         // zPos is passed as viewport depth, which is the distance in front of the camera.
-        zPos = offset;
+        zPos = transform.position.z - cam.transform.position.z;
     }
 
     //Called every frame
