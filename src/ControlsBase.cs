@@ -613,15 +613,15 @@ public class ControlsBase : Singleton<ControlsBase>
 
     public float RS_X()
     {
-        float y = 0;
+        float x = 0;
         for (int i = 0; i < mPlayers.Count; i++)
         {
             if (mPlayers[i] != null)
             {
-                if (mPlayers[i].RS_X() != 0) { y = mPlayers[i].RS_X(); }
+                if (mPlayers[i].RS_X() != 0) { x = mPlayers[i].RS_X(); }
             }
         }
-        return y;
+        return x;
     }
 
     public float RS_Y()

@@ -378,15 +378,15 @@ public class MenuNavigation : MonoBehaviour
         if (totalCols.Count == 0)
             return;
 
-        int minCol = totalCols[totalCols.Count - 1];
+        int maxCol = totalCols[totalCols.Count - 1];
         totalCols.Clear();
 
         for (int i = 0; i < rows.Count; ++i)
         {
-            if (rows[i] != null && rows[i].columns.Count < minCol)
+            if (rows[i] != null && rows[i].columns.Count < maxCol)
             {
                 int j = rows[i].columns.Count;
-                for (int k = j; k < minCol; ++k)
+                for (int k = j; k < maxCol; ++k)
                 {
                     mSkippedIndex.Add(new Vector2(i, k));
                 }
@@ -1026,7 +1026,7 @@ public class MenuNavigation : MonoBehaviour
     }
     private bool IsBadIndex(Vector2 index)
     {
-        bool bGood = false;
+        bool bBad = false;
 
         for (int i = 0; i < mSkippedIndex.Count; ++i)
         {
@@ -1034,12 +1034,12 @@ public class MenuNavigation : MonoBehaviour
             {
                 if (index.y == mSkippedIndex[i].y)
                 {
-                    bGood = true;
+                    bBad = true;
                 }
             }
         }
 
-        return bGood;
+        return bBad;
     }
     /// <summary>
     /// First non-skipped cell, scanning row by row. It falls back to (0,0) when every cell is
@@ -1129,26 +1129,26 @@ public class MenuNavigation : MonoBehaviour
     }
     private float Get_LS_Y()
     {
-        float x = 0;
+        float y = 0;
         switch (pInput)
         {
             case PlayerInput.All:
-                x = Singleton<ControlsBase>.Instance.LS_Y();
+                y = Singleton<ControlsBase>.Instance.LS_Y();
                 break;
             case PlayerInput.Player1:
-                x = Singleton<ControlsBase>.Instance.player1.LS_Y();
+                y = Singleton<ControlsBase>.Instance.player1.LS_Y();
                 break;
             case PlayerInput.Player2:
-                x = Singleton<ControlsBase>.Instance.player2.LS_Y();
+                y = Singleton<ControlsBase>.Instance.player2.LS_Y();
                 break;
             case PlayerInput.Player3:
-                x = Singleton<ControlsBase>.Instance.player3.LS_Y();
+                y = Singleton<ControlsBase>.Instance.player3.LS_Y();
                 break;
             case PlayerInput.Player4:
-                x = Singleton<ControlsBase>.Instance.player4.LS_Y();
+                y = Singleton<ControlsBase>.Instance.player4.LS_Y();
                 break;
         }
-        return x;
+        return y;
     }
     private float Get_DP_X()
     {
@@ -1175,26 +1175,26 @@ public class MenuNavigation : MonoBehaviour
     }
     private float Get_DP_Y()
     {
-        float x = 0;
+        float y = 0;
         switch (pInput)
         {
             case PlayerInput.All:
-                x = Singleton<ControlsBase>.Instance.DP_Y();
+                y = Singleton<ControlsBase>.Instance.DP_Y();
                 break;
             case PlayerInput.Player1:
-                x = Singleton<ControlsBase>.Instance.player1.DP_Y();
+                y = Singleton<ControlsBase>.Instance.player1.DP_Y();
                 break;
             case PlayerInput.Player2:
-                x = Singleton<ControlsBase>.Instance.player2.DP_Y();
+                y = Singleton<ControlsBase>.Instance.player2.DP_Y();
                 break;
             case PlayerInput.Player3:
-                x = Singleton<ControlsBase>.Instance.player3.DP_Y();
+                y = Singleton<ControlsBase>.Instance.player3.DP_Y();
                 break;
             case PlayerInput.Player4:
-                x = Singleton<ControlsBase>.Instance.player4.DP_Y();
+                y = Singleton<ControlsBase>.Instance.player4.DP_Y();
                 break;
         }
-        return x;
+        return y;
     }
     #endregion  /* End of Private Functions */
 }

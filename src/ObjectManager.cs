@@ -29,11 +29,11 @@ public class ObjectManager : MonoBehaviour
 		bool isCreated = false;
 	
 		// The loop does not break, so with duplicate names the last match in the list wins.
-		for(int ss = 0; ss < mResources.Count; ss++)
+		for(int i = 0; i < mResources.Count; i++)
 		{
-			if(mResources[ss] != null && mResources[ss].name == prefabName)
+			if(mResources[i] != null && mResources[i].name == prefabName)
 			{
-				dataObject = mResources[ss];
+				dataObject = mResources[i];
 				isCreated = true;
 			}
 		}
@@ -56,11 +56,11 @@ public class ObjectManager : MonoBehaviour
 	
 	static public void ClearResources ()
 	{
-		for ( int ss = 0 ; ss < mResources.Count ; ss++ )
+		for ( int i = 0 ; i < mResources.Count ; i++ )
 		{
-			if( mResources[ss] != null )
+			if( mResources[i] != null )
 			{
-				UnityEngine.Object.Destroy(mResources[ss]);
+				UnityEngine.Object.Destroy(mResources[i]);
 			}
 		}
 	

@@ -424,7 +424,7 @@ public class SoundManager : MonoBehaviour
     private AudioSource GetNextSource ()
     {
         AudioSource temp = null;
-        bool isNull = false;
+        bool isFound = false;
 
 		if(source != null && source.Count > 0)
         {
@@ -435,12 +435,12 @@ public class SoundManager : MonoBehaviour
                 if (source[i] != null && source[i].isPlaying == false)
 				{
                     temp = source[i];
-                    isNull = true;
+                    isFound = true;
         	    }
 			}
         }
 
-        if (isNull == false)
+        if (isFound == false)
         {
         	Debug.Log("New AudioSource created.");
            	temp = this.gameObject.AddComponent<AudioSource>();
