@@ -25,7 +25,7 @@ public class ControlsTests : World
     }
 
     [Fact]
-    public void J17_DeviceListAndMaxPlayersKeptWithinOneToTen()
+    public void DeviceListAndMaxPlayersKeptWithinOneToTen()
     {
         ControlsManager controls = Controls();
         Assert.Equal("Input Device 0:\nKeyboard1\n\nInput Device 1:\nKeyboard2\n\nInput Device 2:\nKeyboard3\n\nInput Device 3:\nKeyboard4\n\n", controls.DeviceList());
@@ -39,7 +39,7 @@ public class ControlsTests : World
     }
 
     [Fact]
-    public void J17_SetPlayerDeviceRefusesToDetachTheLastDevice()
+    public void SetPlayerDeviceRefusesToDetachTheLastDevice()
     {
         ControlsManager controls = Controls();
         controls.SetPlayerDevice(controls.player4, -1);
@@ -57,7 +57,7 @@ public class ControlsTests : World
     }
 
     [Fact]
-    public void J17_AControllerListedAfterTheKeyboardsGoesToPlayerOne()
+    public void AControllerListedAfterTheKeyboardsGoesToPlayerOne()
     {
         Boot();
         InputManager.AttachDevice(new UnityInputDevice(new PadProfile()));
@@ -69,7 +69,7 @@ public class ControlsTests : World
     }
 
     [Fact]
-    public void J17_MoreControllersThanPlayersFillEveryPlayer()
+    public void MoreControllersThanPlayersFillEveryPlayer()
     {
         for (int i = 0; i < 5; i++)
             InputManager.AttachDevice(new UnityInputDevice(new PadProfile()));
@@ -78,7 +78,7 @@ public class ControlsTests : World
     }
 
     [Fact]
-    public void J17_QueriesAskEveryPlayerAndAxesTakeTheLastNonZero()
+    public void QueriesAskEveryPlayerAndAxesTakeTheLastNonZero()
     {
         ControlsManager controls = Controls();
         Host.Hold(KeyCode.R, KeyCode.D, KeyCode.F, KeyCode.V);
@@ -98,7 +98,7 @@ public class ControlsTests : World
     }
 
     [Fact]
-    public void J17_SetRumbleReachesTheDeviceOnly()
+    public void SetRumbleReachesTheDeviceOnly()
     {
         ControlsManager controls = Controls();
         RumbleDevice rumble = new RumbleDevice();
@@ -114,7 +114,7 @@ public class ControlsTests : World
     }
 
     [Fact]
-    public void J17_NoCustomProfilesMeansNoDevices()
+    public void NoCustomProfilesMeansNoDevices()
     {
         Setup.Register();
         ((GameObject)Resources.Load("Prefabs/ControlsManager")).GetComponent<ControlsManager>().customProfiles.Clear();

@@ -5,7 +5,7 @@ using Xunit;
 public class HelperTests : World
 {
     [Fact]
-    public void J20_BarMovesTowardItsAmountAndSnapsOrJumpsAtOnce()
+    public void BarMovesTowardItsAmountAndSnapsOrJumpsAtOnce()
     {
         Boot();
         GameObject go = new GameObject("Bar");
@@ -38,7 +38,7 @@ public class HelperTests : World
     }
 
     [Fact]
-    public void J20_AutoScrollWrapsToTheTopAndResets()
+    public void AutoScrollWrapsToTheTopAndResets()
     {
         Boot();
         GameObject go = new GameObject("Scroll");
@@ -62,7 +62,7 @@ public class HelperTests : World
     }
 
     [Fact]
-    public void J20_SceneListenerAndCameraHandlersRegisterWithTheManager()
+    public void SceneListenerAndCameraHandlersRegisterWithTheManager()
     {
         ToTitle();
         GameObject camera = Find("Main Camera");

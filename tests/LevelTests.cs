@@ -44,7 +44,7 @@ public class LevelTests : World
     }
 
     [Fact]
-    public void J7_PlayLoadsTheLevelInPlaceOfTheMenu()
+    public void PlayLoadsTheLevelInPlaceOfTheMenu()
     {
         ToLevel();
         Assert.Null(Find("Menu"));
@@ -55,7 +55,7 @@ public class LevelTests : World
     }
 
     [Fact]
-    public void J8_RigFliesForwardAndTheShipFollowsTheReticle()
+    public void RigFliesForwardAndTheShipFollowsTheReticle()
     {
         ToLevel();
         float z = Rig.transform.position.z;
@@ -77,7 +77,7 @@ public class LevelTests : World
     }
 
     [Fact]
-    public void J8_ARigWithoutALevelControllerStillSpawnsTheShip()
+    public void ARigWithoutALevelControllerStillSpawnsTheShip()
     {
         Boot();
         Run("wait 1");
@@ -88,12 +88,12 @@ public class LevelTests : World
     }
 
     [Fact]
-    public void J9_BrakeSlowsTheRigWhileTheMeterLasts()
+    public void BrakeSlowsTheRigWhileTheMeterLasts()
     {
         ToLevel();
         Run("Z 10");
         Assert.Equal(Rig.min, Rig.rigidBody.velocity.z);
-        Assert.Equal(6 - 10 * Rig.timeUse, Level.guiSlider.value, 3);
+        Assert.Equal(Rig.timeLimit - 10 * Rig.timeUse, Level.guiSlider.value, 3);
 
         Run("Z 200");
         Assert.Equal(0, Level.guiSlider.value);
@@ -105,14 +105,14 @@ public class LevelTests : World
     }
 
     [Fact]
-    public void J10_EachPressFiresOneBulletTowardTheReticle()
+    public void EachPressFiresOneBulletTowardTheReticle()
     {
         ToLevel();
         Run("Space 5");
         List<Transform> bullets = Children(Level.transform, "Bullet(Clone)");
         Assert.Single(bullets);
         Vector3 own = bullets[0].GetComponent<Rigidbody>().velocity - Rig.rigidBody.velocity;
-        Assert.Equal(50, own.magnitude, 3);
+        Assert.Equal(Level.shipObject.GetComponent<bulletScript>().velocity, own.magnitude, 3);
         Assert.True(own.y > 0 && own.z > 0);
         Assert.True(SoundManager.Instance.GetSource("EnergyRifle_Impact1").isPlaying);
 
@@ -121,7 +121,7 @@ public class LevelTests : World
     }
 
     [Fact]
-    public void J11_TurretsInRangeFireOncePerWaitTime()
+    public void TurretsInRangeFireOncePerWaitTime()
     {
         ToLevel();
         List<Transform> shots = Children(Level.transform, "TurretBullet(Clone)");
@@ -138,7 +138,7 @@ public class LevelTests : World
     }
 
     [Fact]
-    public void J12_CrashExplodesStopsAndRespawns()
+    public void CrashExplodesStopsAndRespawns()
     {
         ToLevel();
         Vector3 start = Rig.transform.localPosition;
@@ -171,7 +171,7 @@ public class LevelTests : World
     }
 
     [Fact]
-    public void J13_TheEndShowsItsTextThenReturnsToTheTitle()
+    public void TheEndShowsItsTextThenReturnsToTheTitle()
     {
         ToLevel();
         RunUntilLogged("Player hit End");
@@ -184,7 +184,7 @@ public class LevelTests : World
     }
 
     [Fact]
-    public void J14_EscapeReturnsToTheTitle()
+    public void EscapeReturnsToTheTitle()
     {
         ToLevel();
         Run("Escape", "wait 1");
@@ -193,7 +193,7 @@ public class LevelTests : World
     }
 
     [Fact]
-    public void J14_ControllerTriggerWithSelectReturnsToTheTitle()
+    public void ControllerTriggerWithSelectReturnsToTheTitle()
     {
         InputManager.AttachDevice(new UnityInputDevice(new PadProfile()));
         ToLevel();

@@ -17,7 +17,7 @@ public class ManagerTests : World
     }
 
     [Fact]
-    public void J19_SceneRootsAreAddedDeletedAndReloadedByName()
+    public void SceneRootsAreAddedDeletedAndReloadedByName()
     {
         Boot();
         Run("wait 2");
@@ -48,7 +48,7 @@ public class ManagerTests : World
     }
 
     [Fact]
-    public void J19_ButtonMethodsAndParametersReachTheScript()
+    public void ButtonMethodsAndParametersReachTheScript()
     {
         Boot();
         GameObject go = new GameObject("Button");
@@ -75,7 +75,7 @@ public class ManagerTests : World
     }
 
     [Fact]
-    public void J19_ParameterGettersReadTheirComponentsAndEmptyArrays()
+    public void ParameterGettersReadTheirComponentsAndEmptyArrays()
     {
         Boot();
         GameObject go = new GameObject("Parameters");
@@ -96,7 +96,7 @@ public class ManagerTests : World
     }
 
     [Fact]
-    public void J19_MenuButtonStateShowsTheControllerPromptAndTheTextAlpha()
+    public void MenuButtonStateShowsTheControllerPromptAndTheTextAlpha()
     {
         InputManager.AttachDevice(new UnityInputDevice(new PadProfile()));
         ToTitle();
@@ -114,7 +114,7 @@ public class ManagerTests : World
     }
 
     [Fact]
-    public void J19_UpdateRectSizeTakesTheImageSize()
+    public void UpdateRectSizeTakesTheImageSize()
     {
         Boot();
         GameObject go = new GameObject("Button");

@@ -21,7 +21,7 @@ public class MenuTests : World
     }
 
     [Fact]
-    public void J2_IntroFadesTheLogoInAndOutThenShowsTheTitle()
+    public void IntroFadesTheLogoInAndOutThenShowsTheTitle()
     {
         Boot();
         Run("wait 62");
@@ -50,7 +50,7 @@ public class MenuTests : World
     }
 
     [Fact]
-    public void J3_StickMovesTheHighlightWrappingAndReturnInvokesItsButton()
+    public void StickMovesTheHighlightWrappingAndReturnInvokesItsButton()
     {
         ToTitle();
         Assert.Equal(Find("Play").transform.position.y, Highlight.y);
@@ -67,7 +67,7 @@ public class MenuTests : World
     }
 
     [Fact]
-    public void J4_ControlsPanelAndBackWithEscape()
+    public void ControlsPanelAndBackWithEscape()
     {
         ToTitle();
         Run("S", "Return", "wait 20");
@@ -90,7 +90,7 @@ public class MenuTests : World
     }
 
     [Fact]
-    public void J5_CreditsScrollWithTheVersionAndEscapeResetsThem()
+    public void CreditsScrollWithTheVersionAndEscapeResetsThem()
     {
         ToTitle();
         Run("S", "wait 6", "S", "Return", "wait 20");
@@ -112,7 +112,7 @@ public class MenuTests : World
     }
 
     [Fact]
-    public void J6_QuitEndsTheProgram()
+    public void QuitEndsTheProgram()
     {
         ToTitle();
         Run("W", "Return");

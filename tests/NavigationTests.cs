@@ -54,7 +54,7 @@ public class NavigationTests : World
     }
 
     [Fact]
-    public void J18_RemovablesForThisPlatformAreHiddenAndSkipped()
+    public void RemovablesForThisPlatformAreHiddenAndSkipped()
     {
         MenuNavigation nav = Started(Grid(true, new[] { 4 }, (0, 1, Platform.All), (0, 2, Platform.Standalone_OSX)));
         Assert.Null(Find("0,1"));
@@ -64,7 +64,7 @@ public class NavigationTests : World
     }
 
     [Fact]
-    public void J18_ShortRowsArePaddedWithSkippedCells()
+    public void ShortRowsArePaddedWithSkippedCells()
     {
         MenuNavigation nav = Started(Grid(true, new[] { 3, 1 }));
         Assert.Equal("0,1 0,2 0,2 0,2", Moves(nav, "DDSW"));
@@ -72,7 +72,7 @@ public class NavigationTests : World
     }
 
     [Fact]
-    public void J18_MovesPassSkippedCellsAndWrapOnlyWhenAllowed()
+    public void MovesPassSkippedCellsAndWrapOnlyWhenAllowed()
     {
         MenuNavigation wrap = Started(Grid(true, new[] { 4 }, (0, 2, Platform.All)));
         Assert.Equal("0,1 0,3 0,0 0,3 0,1", Moves(wrap, "DDDAA"));
@@ -83,7 +83,7 @@ public class NavigationTests : World
     }
 
     [Fact]
-    public void J18_AMoveWithNoUsableCellFallsBackToHistoryAndResetGoesHome()
+    public void AMoveWithNoUsableCellFallsBackToHistoryAndResetGoesHome()
     {
         MenuNavigation nav = Started(Grid(true, new[] { 2, 2 }));
         Assert.Equal("1,0 1,1", Moves(nav, "SD"));
@@ -101,7 +101,7 @@ public class NavigationTests : World
     }
 
     [Fact]
-    public void J18_SetupErrorsStopTheNavigation()
+    public void SetupErrorsStopTheNavigation()
     {
         MenuNavigation all = Started(Grid(true, new[] { 2 }, (0, 0, Platform.All), (0, 1, Platform.All)));
         ExpectError("MenuNavigation: Everything is set to be skipped!");

@@ -7,7 +7,7 @@ public class ObjectTests : World
     class Score : Singleton<Score> { }
 
     [Fact]
-    public void J16_LoadResourceLoadsANameOnceAndRetriesAFailedLoad()
+    public void LoadResourceLoadsANameOnceAndRetriesAFailedLoad()
     {
         Boot();
         Object level = ObjectManager.LoadResource("Prefabs/", "Level");
@@ -22,7 +22,7 @@ public class ObjectTests : World
     }
 
     [Fact]
-    public void J16_ClearResourcesDestroysAndEmptiesTheCacheFailedEntriesToo()
+    public void ClearResourcesDestroysAndEmptiesTheCacheFailedEntriesToo()
     {
         Boot();
         Object level = ObjectManager.LoadResource("Prefabs/", "Level");
@@ -35,7 +35,7 @@ public class ObjectTests : World
     }
 
     [Fact]
-    public void J16_ActiveHelpersAndChildCountTakeNull()
+    public void ActiveHelpersAndChildCountTakeNull()
     {
         Boot();
         ObjectManager.Set_Active(null, true);
@@ -53,7 +53,7 @@ public class ObjectTests : World
     }
 
     [Fact]
-    public void J16_SingletonLooksInTheSceneThenByNameThenForAPrefabThenMakesOne()
+    public void SingletonLooksInTheSceneThenByNameThenForAPrefabThenMakesOne()
     {
         Boot();
         IntParameter inScene = new GameObject("Holder").AddComponent<IntParameter>();

@@ -15,7 +15,7 @@ public class SoundTests : World
     static int Sources(SoundManager sound) { return sound.GetComponents<AudioSource>().Length; }
 
     [Fact]
-    public void J15_PlayReusesTheClipsSourceWhilePlayFXTakesAFreeOrNewOne()
+    public void PlayReusesTheClipsSourceWhilePlayFXTakesAFreeOrNewOne()
     {
         SoundManager sound = Sound();
         sound.Play(Song, true);
@@ -40,7 +40,7 @@ public class SoundTests : World
     }
 
     [Fact]
-    public void J15_CreateMakesADedicatedSourceThatPlayUses()
+    public void CreateMakesADedicatedSourceThatPlayUses()
     {
         SoundManager sound = Sound();
         sound.Create(Shot, true);
@@ -59,7 +59,7 @@ public class SoundTests : World
     }
 
     [Fact]
-    public void J15_FadesStepEachFrameAndMuteHoldsThem()
+    public void FadesStepEachFrameAndMuteHoldsThem()
     {
         SoundManager sound = Sound();
         sound.Play(Song);
@@ -92,7 +92,7 @@ public class SoundTests : World
     }
 
     [Fact]
-    public void J15_ClearAllSourcesDestroysThemAndReportsMissingOnes()
+    public void ClearAllSourcesDestroysThemAndReportsMissingOnes()
     {
         SoundManager sound = Sound();
         sound.Play(Song);
@@ -113,7 +113,7 @@ public class SoundTests : World
     }
 
     [Fact]
-    public void J15_UnknownClipLogsAnError()
+    public void UnknownClipLogsAnError()
     {
         SoundManager sound = Sound();
         sound.Play("Nope");
@@ -122,7 +122,7 @@ public class SoundTests : World
     }
 
     [Fact]
-    public void J15_PlaySoundPlaysOnAwakeAndByItsStaticPlay()
+    public void PlaySoundPlaysOnAwakeAndByItsStaticPlay()
     {
         SoundManager sound = Sound();
         GameObject go = new GameObject("Sound");

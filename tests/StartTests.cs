@@ -4,7 +4,7 @@ using Xunit;
 public class StartTests : World
 {
     [Fact]
-    public void J1_BootStartsTheManagersAndAsksForTheMenu()
+    public void BootStartsTheManagersAndAsksForTheMenu()
     {
         Boot();
         Assert.NotNull(Find("_GameManager").GetComponent<GameManager>());
